@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Flocking cohesion that steers toward the average position of nearby allies.
+/// </summary>
+class CohesionComponent : MovementBehaviour
+{
+    public float CohesionRadius;
+    public float CohesionWeight;
+
+    public override Vector2 CalculateMovementDirection()
+    {
+        var effectOfFriends = new Vector3(0, 0, 0);
+        {
+            int numFriends = 0;
+
+            Vector3 avarageFriendPos = Vector3.zero;
+            foreach (Character c in Character.GetCharacters(TeamRelation.Ally, CohesionRadius))
+            {
+                avarageFriendPos += c.transform.position;
+                numFriends++;
+            }
+
+            Vector3 retVal = Vector3.zero;
+            // With no allies the average stays at the origin, so the pull points toward the world
+            // origin.
+            if (numFriends > 0)
+            {
+                avarageFriendPos *= 1.0f / numFriends;
+            }
+
+            retVal = avarageFriendPos - this.transform.position;
+            // Only the direction is kept, so the pull has a fixed CohesionWeight strength whatever
+            // the distance.
+            retVal = retVal.normalized * CohesionWeight;
+            return new Vector2(retVal.x, retVal.z);
+        }
+    }
+
+    protected override void OnStart()
+    {
+
+    }
+
+    float EffectOfFriendCount(int friendCount)
+    {
+        return Mathf.Sqrt(friendCount);
+    }
+
+    float EffectOfDistance(float distance)
+    {
+        float retVal = (CohesionRadius - distance) / (CohesionRadius);
+        return retVal;
+    }
+
+    public override float CalculateAndGetImportanceValue()
+    {
+        CurrentImportanceValue = 1;
+        return CurrentImportanceValue;
+    }
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Flees scary characters, pushing harder the closer they are.
+/// </summary>
+class RunAwayFromPlayerComponent : MovementBehaviour
+{
+    public float EffectRadius;
+    public float EffectWeight;
+
+    public override Vector2 CalculateMovementDirection()
+    {
+        var effectOfFriends = new Vector3(0, 0);
+        {
+            int numFriends = 0;
+
+            foreach (Character character in Character.GetCharacters(TeamRelation.Scared, EffectRadius))
+            {
+                Vector3 temp = (character.transform.position - transform.position);
+                Vector3 dir = temp;
+                // The weight falls linearly from 1 at zero distance to 0 at the radius. Half the
+                // radius gives 0.5.
+                effectOfFriends += -dir.normalized * EffectOfDistance(dir.magnitude);
+                numFriends++;
+            }
+
+            // Not normalized, so the strength grows with both closeness and count.
+            Vector3 retVal = effectOfFriends * EffectOfFriendCount(numFriends) * EffectWeight;
+            return new Vector2(retVal.x, retVal.z);
+        }
+    }
+
+    protected override void OnStart()
+    {
+
+    }
+
+    float EffectOfFriendCount(int friendCount)
+    {
+        return Mathf.Sqrt(friendCount);
+    }
+
+    float EffectOfDistance(float distance)
+    {
+        float retVal = (EffectRadius-distance)/(EffectRadius);
+        return retVal;
+    }
+
+    public override float CalculateAndGetImportanceValue()
+    {
+        CurrentImportanceValue = 1;
+        return CurrentImportanceValue;
+    }
+}
