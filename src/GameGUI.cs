@@ -32,7 +32,7 @@ class GameGUI : MonoBehaviour {
 
 	void OnGUI() {
 
-		if (GameController.CurrentState == GameState.Gameplay) {
+		if (GameController.CurrentState == GameController.State.Playing) {
 
 			float b = 1;
 			// Draws a 2-pixel divider down the screen centre, stopping above the minimap.

@@ -15,7 +15,7 @@ class RocketLauncher : Weapon
 
     public override void BeginUse()
     {
-        Debug.Log("MachineGun::BeginUse");
+        Debug.Log("RocketLauncher::BeginUse");
         _weaponReloadCheckTime = 0;
         // Listeners can react to readying; no receiver is required.
         SendMessage("ReadyingRocket", SendMessageOptions.DontRequireReceiver);
@@ -24,7 +24,7 @@ class RocketLauncher : Weapon
 
     public override void EndUse()
     {
-        Debug.Log("MachineGun::EndUse");
+        Debug.Log("RocketLauncher::EndUse");
     }
 
     public override void Use()
