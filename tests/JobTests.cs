@@ -289,7 +289,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_PlayerTextureFollowsTeamAndAnimatorShowsRunMode()
+    public void J15_PlayerTextureFollowsTeamAndAnimatorShowsSpeedAndRunMode()
     {
         Scenes.Load("final");
         Run.Frames(1);
@@ -298,9 +298,10 @@ public class JobTests
         Assert.Same(mouse.MouseTexture, mouse.ModelRenderer.material.GetTexture("_MainTex"));
         Assert.Same(keyboard.KeyboardTexture, keyboard.ModelRenderer.material.GetTexture("_MainTex"));
 
-        Input.heldKeys.Add(KeyCode.LeftShift);
-        Run.Frames(1);
+        Input.heldKeys.UnionWith(new[] { KeyCode.W, KeyCode.LeftShift });
+        Run.Frames(3);
         Assert.True(keyboard.ModelAnimator.GetBool("RunMode"));
+        Assert.Equal(15, keyboard.ModelAnimator.GetFloat("Speed"), 3);
         Input.heldKeys.Clear();
         Run.Frames(1);
         Assert.False(keyboard.ModelAnimator.GetBool("RunMode"));

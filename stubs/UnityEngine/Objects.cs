@@ -111,15 +111,11 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : Component => gameObject.components.OfType<T>().ToArray();
 
         /// <summary>
-        /// Calls the method of that name on every component of this GameObject.
+        /// Calls the method of that name on every component of this GameObject; none need have it.
         /// </summary>
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            bool received = false;
-            foreach (var component in gameObject.components.ToList())
-                received |= Engine.Call(component, methodName);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.Log("SendMessage " + methodName + " has no receiver");
+            foreach (var component in gameObject.components.ToList()) Engine.Call(component, methodName);
         }
     }
 
