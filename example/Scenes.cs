@@ -24,7 +24,7 @@ static class Scenes
         Frame();
     }
 
-    public static void Build(string level)
+    static void Build(string level)
     {
         if (level == "mainMenu")
         {
@@ -193,7 +193,7 @@ static class Scenes
         return chicken;
     }
 
-    public static void Steering(GameObject chicken)
+    static void Steering(GameObject chicken)
     {
         var alignment = chicken.AddComponent<AlignmentComponent>();
         alignment.AlignmentRadius = 4;
@@ -214,10 +214,9 @@ static class Scenes
         chicken.AddComponent<PanicBehaviour>().PanicRadius = 8;
     }
 
-    public static T Armed<T>(GameObject chicken, float checkRadius) where T : Weapon
+    public static void Armed<T>(GameObject chicken, float checkRadius) where T : Weapon
     {
-        var weapon = chicken.AddComponent<T>();
+        chicken.AddComponent<T>();
         chicken.AddComponent<FireToEnemy>().CheckRadius = checkRadius;
-        return weapon;
     }
 }
