@@ -54,8 +54,8 @@ class Character : EnvironmentBehaviour
 
     void FixedUpdate()
     {
-        // The rigidbody velocity is scaled each step by (1 - SpeedDamping) times the step time.
-        rigidbody.velocity *= (1 - SpeedDamping) * Time.fixedDeltaTime;
+        // The rigidbody velocity is damped each step by the factor 1 - SpeedDamping * Time.fixedDeltaTime.
+        rigidbody.velocity *= 1 - SpeedDamping * Time.fixedDeltaTime;
 
         foreach (CharacterSkill characterSkill in _characterSkills)
         {

@@ -22,8 +22,8 @@ class CohesionComponent : MovementBehaviour
             }
 
             Vector3 retVal = Vector3.zero;
-            // With no allies the average stays at the origin, so the pull points toward the world
-            // origin.
+            // With no allies there is no average position to steer toward, so there is no pull.
+            if (numFriends == 0) return Vector2.zero;
             if (numFriends > 0)
             {
                 avarageFriendPos *= 1.0f / numFriends;

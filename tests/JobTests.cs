@@ -100,6 +100,9 @@ public class JobTests
         Scenes.World();
         var chicken = Scenes.Chicken("walker", Team.ChickenEnvironmentAggresive, 0, 0);
         chicken.gameObject.AddComponent<DummyMovement>(); // toward -z, while it looks toward +z
+        var lone = Scenes.Chicken("lone", Team.ChickenGroupA, 10, 0);
+        var cohesion = lone.gameObject.AddComponent<CohesionComponent>();
+        (cohesion.CohesionRadius, cohesion.CohesionWeight) = (5, 1);
         Scenes.Activate();
 
         Run.Frames(2);
@@ -108,6 +111,7 @@ public class JobTests
         Run.Frames(60);
         Assert.Equal(-1, chicken.LookDir.y, 3);
         Assert.True(chicken.Position.y < -0.1f);
+        Assert.Equal(10, lone.Position.x); // no ally in its radius: no cohesion pull
     }
 
     [Fact]

@@ -71,7 +71,13 @@ namespace UnityEngine
     {
         public float time { get; private set; }
 
-        public void Simulate(float t) { time += t; }
+        // With restart, the system starts over from time 0 before running t seconds. There are no
+        // child systems here.
+        public void Simulate(float t, bool withChildren = true, bool restart = true)
+        {
+            if (restart) time = 0;
+            time += t;
+        }
     }
 
     public class GUIStyle { }
