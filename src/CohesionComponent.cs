@@ -23,11 +23,11 @@ class CohesionComponent : MovementBehaviour
 
             Vector3 retVal = Vector3.zero;
             // With no allies there is no average position to steer toward, so there is no pull.
-            if (numFriends == 0) return Vector2.zero;
             if (numFriends > 0)
             {
                 avarageFriendPos *= 1.0f / numFriends;
             }
+            else return Vector2.zero;
 
             retVal = avarageFriendPos - this.transform.position;
             // Only the direction is kept, so the pull has a fixed CohesionWeight strength whatever

@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public RenderTexture targetTexture;
-        public float fieldOfView = 60;
+        const float fieldOfView = 60;
 
         /// <summary>
         /// A perspective ray from the camera through that pixel (from the bottom left) of the screen.
