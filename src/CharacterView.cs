@@ -3,7 +3,7 @@ using UnityEngine;
 [RequireComponent(typeof(Character))]
 class CharacterView : MonoBehaviour {
 
-	Character _chararacter;
+	Character _character;
 	Weapon _weapon;
 	public Animator ModelAnimator;
 
@@ -38,7 +38,7 @@ class CharacterView : MonoBehaviour {
 
 	void Awake() {
 
-		_chararacter = GetComponent<Character>();
+		_character = GetComponent<Character>();
 		_weapon = GetComponent<Weapon>();
 
 		// Any character without a RocketLauncher is treated as a rifle user.
@@ -51,8 +51,8 @@ class CharacterView : MonoBehaviour {
 
 		// Team can change at runtime; the skin and tints are reapplied only when it differs from
 		// the last one applied.
-		if (_assignedTeam != _chararacter.Team) {
-			_assignedTeam = _chararacter.Team;
+		if (_assignedTeam != _character.Team) {
+			_assignedTeam = _character.Team;
 			ModelRenderer.material.SetTexture("_MainTex", GetTeamSkin(_assignedTeam));
 			if (BottomRenderer != null) BottomRenderer.material.SetColor("_TintColor", GetTeamColor(_assignedTeam));
 			if (TopRenderer != null) TopRenderer.material.SetColor("_TintColor", GetTeamColor(_assignedTeam));
@@ -62,7 +62,7 @@ class CharacterView : MonoBehaviour {
 
 		// Eases the displayed facing toward LookDir at 20 per second of fixed step, e.g. 0.02 s
 		// steps close 40% of the gap per frame.
-		prevLookDir = prevLookDir + (_chararacter.LookDir - prevLookDir) * 20 * Time.fixedDeltaTime;
+		prevLookDir = prevLookDir + (_character.LookDir - prevLookDir) * 20 * Time.fixedDeltaTime;
 
 		// LookRotation needs a non-zero direction; a zero look keeps the last rotation.
 		if (prevLookDir.magnitude > float.Epsilon) {
@@ -71,7 +71,7 @@ class CharacterView : MonoBehaviour {
 		}
 
 		if (ModelAnimator != null) {
-			ModelAnimator.SetFloat("Speed", _chararacter.Velocity.magnitude);
+			ModelAnimator.SetFloat("Speed", _character.Velocity.magnitude);
 			
 			if (_weapon != null) {
 				ModelAnimator.SetBool("Firing", _weapon.Fire);

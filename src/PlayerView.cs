@@ -6,7 +6,7 @@ class PlayerView : MonoBehaviour {
 	public Texture MouseTexture;
 	public Texture KeyboardTexture;
 
-	Character _chararacter;
+	Character _character;
 	PlayerController _player;
 	public Animator ModelAnimator;
 
@@ -22,11 +22,11 @@ class PlayerView : MonoBehaviour {
 	}
 
 	void Awake() {
-		_chararacter = GetComponent<Character>();
+		_character = GetComponent<Character>();
 		_player = GetComponent<PlayerController>();
 
 		// The texture is chosen once in Awake, so a later team change is not reflected.
-		if (_chararacter.Team == Team.PlayerMouse) {
+		if (_character.Team == Team.PlayerMouse) {
 			ModelRenderer.material.SetTexture("_MainTex", MouseTexture);
 		} else {
 			ModelRenderer.material.SetTexture("_MainTex", KeyboardTexture);
@@ -35,7 +35,7 @@ class PlayerView : MonoBehaviour {
 
 	void LateUpdate() {
 
-		Vector2 lookDir = _chararacter.LookDir;
+		Vector2 lookDir = _character.LookDir;
 
 		// A zero look direction keeps the previous facing, since LookRotation needs a non-zero
 		// vector.
@@ -45,7 +45,7 @@ class PlayerView : MonoBehaviour {
 		}
 
 		if (ModelAnimator != null) {
-			ModelAnimator.SetFloat("Speed", _chararacter.Velocity.magnitude);
+			ModelAnimator.SetFloat("Speed", _character.Velocity.magnitude);
 			ModelAnimator.SetBool("RunMode", _player.RunMode);
 		}
 	}
