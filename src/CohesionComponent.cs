@@ -14,10 +14,10 @@ class CohesionComponent : MovementBehaviour
         {
             int numFriends = 0;
 
-            Vector3 avarageFriendPos = Vector3.zero;
+            Vector3 averageFriendPos = Vector3.zero;
             foreach (Character c in Character.GetCharacters(TeamRelation.Ally, CohesionRadius))
             {
-                avarageFriendPos += c.transform.position;
+                averageFriendPos += c.transform.position;
                 numFriends++;
             }
 
@@ -25,11 +25,11 @@ class CohesionComponent : MovementBehaviour
             // With no allies there is no average position to steer toward, so there is no pull.
             if (numFriends > 0)
             {
-                avarageFriendPos *= 1.0f / numFriends;
+                averageFriendPos *= 1.0f / numFriends;
             }
             else return Vector2.zero;
 
-            retVal = avarageFriendPos - this.transform.position;
+            retVal = averageFriendPos - this.transform.position;
             // Only the direction is kept, so the pull has a fixed CohesionWeight strength whatever
             // the distance.
             retVal = retVal.normalized * CohesionWeight;
