@@ -23,10 +23,10 @@ class Bullet : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        var entity=collision.gameObject.GetComponent<Character>();
-        if (entity != null)
+        var character=collision.gameObject.GetComponent<Character>();
+        if (character != null)
         {
-            entity.Health -= Damage;
+            character.Health -= Damage;
         }
         Destroy(gameObject);
     }

@@ -46,9 +46,9 @@ class RocketLauncher : Weapon
         // Spawns 1.5 units ahead on the XZ plane at the launcher height, so the rocket does not
         // collide with its shooter.
         Vector2 initialPos = new Vector2(transform.position.x, transform.position.z) + t*1.5f;
-        var bulletGameObject = Instantiate(PrefabManager.Rocket, new Vector3(initialPos.x,transform.position.y, initialPos.y), rotationToUse) as GameObject;
-        Rocket bullet = bulletGameObject.GetComponent<Rocket>();
+        var rocketGameObject = Instantiate(PrefabManager.Rocket, new Vector3(initialPos.x,transform.position.y, initialPos.y), rotationToUse) as GameObject;
+        Rocket rocket = rocketGameObject.GetComponent<Rocket>();
         //arbitrary 1.5 to avoid self collision
-        bullet.Direction = t;
+        rocket.Direction = t;
     }
 }

@@ -10,9 +10,9 @@ class RunAwayFromPlayerComponent : MovementBehaviour
 
     public override Vector2 CalculateMovementDirection()
     {
-        var effectOfFriends = new Vector3(0, 0);
+        var effectOfScaryCharacters = new Vector3(0, 0);
         {
-            int numFriends = 0;
+            int numScaryCharacters = 0;
 
             foreach (Character character in Character.GetCharacters(TeamRelation.Scared, EffectRadius))
             {
@@ -20,12 +20,12 @@ class RunAwayFromPlayerComponent : MovementBehaviour
                 Vector3 dir = temp;
                 // The weight falls linearly from 1 at zero distance to 0 at the radius. Half the
                 // radius gives 0.5.
-                effectOfFriends += -dir.normalized * EffectOfDistance(dir.magnitude);
-                numFriends++;
+                effectOfScaryCharacters += -dir.normalized * EffectOfDistance(dir.magnitude);
+                numScaryCharacters++;
             }
 
             // Not normalized, so the strength grows with both closeness and count.
-            Vector3 retVal = effectOfFriends * EffectOfFriendCount(numFriends) * EffectWeight;
+            Vector3 retVal = effectOfScaryCharacters * EffectOfScaryCharacterCount(numScaryCharacters) * EffectWeight;
             return new Vector2(retVal.x, retVal.z);
         }
     }
@@ -35,9 +35,9 @@ class RunAwayFromPlayerComponent : MovementBehaviour
 
     }
 
-    float EffectOfFriendCount(int friendCount)
+    float EffectOfScaryCharacterCount(int scaryCharacterCount)
     {
-        return Mathf.Sqrt(friendCount);
+        return Mathf.Sqrt(scaryCharacterCount);
     }
 
     float EffectOfDistance(float distance)
