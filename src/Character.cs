@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-[RequireComponent(typeof(global::Entity))]
+[RequireComponent(typeof(Entity))]
 class Character : EnvironmentBehaviour
 {
     public float SpeedDamping = 1.8f;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Move blind
 /// </summary>
-class DummyMovement : global::MovementBehaviour
+class DummyMovement : MovementBehaviour
 {
     private bool _dummyMovementCheck;
 
