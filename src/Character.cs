@@ -18,9 +18,8 @@ class Character : EnvironmentBehaviour
     {
         get
         {
-            var t = transform.position;
             // Maps world XZ to a 2D position, with z as y.
-            return new Vector2(t.x, transform.position.z);
+            return new Vector2(transform.position.x, transform.position.z);
         }
         set { transform.position = new Vector3(value.x, transform.position.y, value.y); }
     }

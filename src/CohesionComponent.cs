@@ -10,7 +10,6 @@ class CohesionComponent : MovementBehaviour
 
     public override Vector2 CalculateMovementDirection()
     {
-        var effectOfFriends = new Vector3(0, 0, 0);
         {
             int numFriends = 0;
 

@@ -15,10 +15,7 @@ class RandomWalkComponent : MovementBehaviour
 
     public override Vector2 CalculateMovementDirection()
     {
-        var effect = new Vector3(0, 0);
         {
-            int count = 0;
-
             // Each sample lies in [-0.5, 0.5].
             var xRand = 0.5f-(float)_r.NextDouble();
             var yRand = 0.5f-(float)_r.NextDouble();

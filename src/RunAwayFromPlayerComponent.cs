@@ -16,8 +16,7 @@ class RunAwayFromPlayerComponent : MovementBehaviour
 
             foreach (Character character in Character.GetCharacters(TeamRelation.Scared, EffectRadius))
             {
-                Vector3 temp = (character.transform.position - transform.position);
-                Vector3 dir = temp;
+                Vector3 dir = (character.transform.position - transform.position);
                 // The weight falls linearly from 1 at zero distance to 0 at the radius. Half the
                 // radius gives 0.5.
                 effectOfScaryCharacters += -dir.normalized * EffectOfDistance(dir.magnitude);
