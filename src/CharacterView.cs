@@ -89,7 +89,7 @@ class CharacterView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Called by name only; no shown code calls it.
+	/// Called by name only: RocketLauncher sends it, as it does FiringRocket.
 	/// </summary>
 	void ReadyingRocket() {
 		_rocketStateEvent = true;

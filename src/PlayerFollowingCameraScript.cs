@@ -17,7 +17,7 @@ public class PlayerFollowingCameraScript : MonoBehaviour {
 		if (Player != null) {
 			_target = Player.transform.position - _offset;
 
-			// Closes about 2% of the gap per frame with a 0.02 s fixed step, regardless of real
+			// Closes about 4% of the gap per frame with a 0.02 s fixed step, regardless of real
 			// frame time.
 			transform.position = transform.position + Time.fixedDeltaTime * 2 * 0.99f * (_target - transform.position);
 		}
